@@ -1,0 +1,16 @@
+using System.IO;
+using System.Drawing.Drawing2D;
+using HemiSphere;
+
+namespace Torratro.Revit.IndigoExporter
+{
+    /// <summary>
+    /// A mesh that can write its own scene element and report how many triangles it holds.
+    /// </summary>
+    internal interface IMesh
+    {
+        void writeMeshXMLElement(TextWriter tw);
+        void writeToFile();
+        int triangleCount();
+    }
+}

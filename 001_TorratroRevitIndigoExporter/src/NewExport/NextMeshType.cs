@@ -1,0 +1,16 @@
+using RevitCommon;
+using HemiSphere;
+using Autodesk.Revit.DB;
+using Torratro.Revit.IndigoExporter.MeshClasses;
+
+namespace Torratro.Revit.IndigoExporter.NewExport
+{
+    /// <summary>
+    /// Tells whether the next item is an ordinary mesh or a daylight portal.
+    /// </summary>
+    enum NextMeshType
+    {
+        NextMeshIsMesh,
+        NextMeshIsDaylightPortal
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Runtime.Serialization;
+using System.Diagnostics;
+
+
+namespace Torratro.Revit.IndigoExporter.Utils
+{
+    class SerialisationUtils
+    {
+        internal static string serialiseStringXml(string s)
+        {
+            return "<![CDATA[" + s + "]]>";
+        }
+
+        public static int deserializeInt32(SerializationInfo info, string name, int defualt_val)
+        {
+            try
+            {
+                return info.GetInt32(name);
+            }
+            catch(Exception e)
+            {
+                Trace.TraceInformation("Error deserialising Int32: " + name);
+                Trace.TraceInformation(e.Message);
+                return defualt_val;
+            }
+        }
+
+        public static bool deserializeBool(SerializationInfo info, string name, bool defualt_val)
+        {
+            try
+            {
+                return info.GetBoolean(name);
+            }
+            catch(Exception e)
+            {
+                Trace.TraceInformation("Error deserialising Bool: " + name);
+                Trace.TraceInformation(e.Message);
+                return defualt_val;
+            }
+        }
+
+        public static string deserializeString(SerializationInfo info, string name, string defualt_val)
+        {
+            try
+            {
+                return info.GetString(name);
+            }
+            catch(Exception e)
+            {
+                Trace.TraceInformation("Error deserialising String: " + name);
+                Trace.TraceInformation(e.Message);
+                return defualt_val;
+            }
+        }
+
+        public static float deserializeFloat(SerializationInfo info, string name, float defualt_val)
+        {
+            try
+            {
+                return info.GetSingle(name);
+            }
+            catch(Exception e)
+            {
+                Trace.TraceInformation("Error deserialising Float: " + name);
+                Trace.TraceInformation(e.Message);
+                return defualt_val;
+            }
+        }
+
+        public static object deserializeObject(SerializationInfo info, string name, Type type, object defualt_val)
+        {
+            try
+            {
+                return info.GetValue(name, type);
+            }
+            catch(Exception e)
+            {
+                Trace.TraceInformation("Error deserialising Object of type " + type.Name + ": " + name);
+                Trace.TraceInformation(e.Message);
+                return defualt_val;
+            }
+        }
+    }
+}
