@@ -1,6 +1,5 @@
 using System.IO;
 using System.Drawing.Drawing2D;
-using HemiSphere;
 
 namespace Torratro.Revit.IndigoExporter
 {

@@ -7,15 +7,10 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Microsoft.Win32;
 using System.IO;
-using SetupAddin;
 using System.Reflection;
 using RevigoControls.Utils;
 using Torratro.Revit.IndigoExporter.NewExport;
-using Revit.IO.Gltf;
-using Revit.IO.Collada.File;
-using Revit.IO.Collada.File.Elements;
 using RevigoControls;
-using RevigoControls.Components;
 
 namespace Torratro.Revit.IndigoExporter
 {

@@ -4,11 +4,8 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Torratro.Revit.IndigoExporter.IndigoMath;
 using Torratro.Revit.IndigoExporter.MaterialClasses;
-using Torratro.Revit.IndigoExporter.MCUtils;
 using Torratro.Revit.IndigoExporter.Utils;
-using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.Utility;
-using Autodesk.Revit.DB.Architecture;
 using Ionic.Zlib;
 using Ionic.Zip;
 
@@ -203,7 +200,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             }
 
             if (ies_path != null)
-                return new Torratro.Revit.IndigoExporter.IESProfile(ies_path, light_mat_uid);
+                return new IESProfile(ies_path, light_mat_uid);
             else
                 return null;
         }

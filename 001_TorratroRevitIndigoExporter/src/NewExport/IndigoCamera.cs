@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Autodesk.Revit.DB;
 using Torratro.Revit.IndigoExporter.IndigoMath;
-using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.Utility;
 
 namespace Torratro.Revit.IndigoExporter.NewExport

@@ -86,9 +86,9 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			IndigoXMLwriter.writeCloseElement(tw, "rotation_quaternion", 3);
 			IndigoXMLwriter.writeCloseElement(tw, "keyframe", 2);
 
-			if (mesh is NewExport.IndigoMesh)
+			if (mesh is IndigoMesh)
 			{
-				NewExport.IndigoMesh m = mesh as NewExport.IndigoMesh;
+				IndigoMesh m = mesh as IndigoMesh;
 
 				IndigoXMLwriter.writeString(tw, "geometry_uid", m.UniqueID.ToString(), 2);
 

@@ -1,7 +1,4 @@
-using RevitCommon;
-using HemiSphere;
 using Autodesk.Revit.DB;
-using Torratro.Revit.IndigoExporter.MeshClasses;
 
 namespace Torratro.Revit.IndigoExporter.NewExport
 {

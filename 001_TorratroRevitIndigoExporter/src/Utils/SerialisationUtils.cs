@@ -5,14 +5,14 @@ using System.Diagnostics;
 
 namespace Torratro.Revit.IndigoExporter.Utils
 {
-    class SerialisationUtils
+    static class SerialisationUtils
     {
         internal static string serialiseStringXml(string s)
         {
             return "<![CDATA[" + s + "]]>";
         }
 
-        public static int deserializeInt32(SerializationInfo info, string name, int defualt_val)
+        public static int deserializeInt32(this SerializationInfo info, string name, int defualt_val)
         {
             try
             {
@@ -26,7 +26,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             }
         }
 
-        public static bool deserializeBool(SerializationInfo info, string name, bool defualt_val)
+        public static bool deserializeBool(this SerializationInfo info, string name, bool defualt_val)
         {
             try
             {
@@ -40,7 +40,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             }
         }
 
-        public static string deserializeString(SerializationInfo info, string name, string defualt_val)
+        public static string deserializeString(this SerializationInfo info, string name, string defualt_val)
         {
             try
             {
@@ -54,7 +54,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             }
         }
 
-        public static float deserializeFloat(SerializationInfo info, string name, float defualt_val)
+        public static float deserializeFloat(this SerializationInfo info, string name, float defualt_val)
         {
             try
             {
@@ -68,7 +68,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             }
         }
 
-        public static object deserializeObject(SerializationInfo info, string name, Type type, object defualt_val)
+        public static object deserializeObject(this SerializationInfo info, string name, Type type, object defualt_val)
         {
             try
             {

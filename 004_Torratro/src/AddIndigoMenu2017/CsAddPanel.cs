@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using Autodesk.Revit.UI;
+using Torratro.Revit.IndigoExporter.Utils;
 
 namespace AddIndigoMenu2017
 {
@@ -19,6 +21,22 @@ namespace AddIndigoMenu2017
             path = path + ";" + string.Join(";", paths);
 
             Environment.SetEnvironmentVariable("PATH" , path);
+        }
+
+        /// <summary>
+        /// Revit calls this when it loads the add-in: the Render, Materials and Settings commands
+        /// of the exporter beside this assembly go on a ribbon tab and panel of their own.
+        /// </summary>
+        public Result OnStartup(UIControlledApplication application)
+        {
+            AddEnvironmentPaths(new string[] { DirectoryUtils.GetRevigoNativeAssemblyLocation() });
+            string assembly = Path.Combine(DirectoryUtils.GetRevigoBaseDirectory(), "TorratroRevitIndigoExporter.dll");
+            application.CreateRibbonTab(INDIGO_RIBBON_NAME);
+            RibbonPanel panel = application.CreateRibbonPanel(INDIGO_RIBBON_NAME, INDIGO_RIBBON_NAME);
+            panel.AddItem(new PushButtonData("Render", "Render", assembly, "Torratro.Revit.IndigoExporter.Commands.RenderCommand"));
+            panel.AddItem(new PushButtonData("Materials", "Materials", assembly, "Torratro.Revit.IndigoExporter.Commands.MaterialsCommand"));
+            panel.AddItem(new PushButtonData("Settings", "Settings", assembly, "Torratro.Revit.IndigoExporter.Commands.SettingsCommand"));
+            return Result.Succeeded;
         }
 
         public Result OnShutdown(UIControlledApplication application)

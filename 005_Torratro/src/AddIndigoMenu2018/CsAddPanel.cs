@@ -1,4 +1,6 @@
+using System.IO;
 using Autodesk.Revit.UI;
+using Torratro.Revit.IndigoExporter.Utils;
 
 
 namespace AddIndigoMenu2018
@@ -9,6 +11,21 @@ namespace AddIndigoMenu2018
         /// Label shown on the ribbon; changing it changes the tab or panel name users see.
         /// </summary>
         private const string INDIGO_RIBBON_NAME = "Indigo Renderer";
+
+        /// <summary>
+        /// Revit calls this when it loads the add-in: the Render, Materials and Settings commands
+        /// of the exporter beside this assembly go on a ribbon tab and panel of their own.
+        /// </summary>
+        public Result OnStartup(UIControlledApplication application)
+        {
+            string assembly = Path.Combine(DirectoryUtils.GetRevigoBaseDirectory(), "TorratroRevitIndigoExporter.dll");
+            application.CreateRibbonTab(INDIGO_RIBBON_NAME);
+            RibbonPanel panel = application.CreateRibbonPanel(INDIGO_RIBBON_NAME, INDIGO_RIBBON_NAME);
+            panel.AddItem(new PushButtonData("Render", "Render", assembly, "Torratro.Revit.IndigoExporter.Commands.RenderCommand"));
+            panel.AddItem(new PushButtonData("Materials", "Materials", assembly, "Torratro.Revit.IndigoExporter.Commands.MaterialsCommand"));
+            panel.AddItem(new PushButtonData("Settings", "Settings", assembly, "Torratro.Revit.IndigoExporter.Commands.SettingsCommand"));
+            return Result.Succeeded;
+        }
 
         /// <summary>
         /// Nothing is held open by the add-in, so shutdown only reports success.
