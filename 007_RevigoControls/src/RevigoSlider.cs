@@ -225,6 +225,7 @@ namespace RevigoControls
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void sliderNum_ValueChanged(object sender, System.EventArgs e)
         {
+            (sliderSlider).Value = ( int )( (sliderNum).Value * ( decimal )slidergain );
         }
     }
 }
