@@ -60,7 +60,7 @@ namespace Revigo.Tests
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(IndigoKey))
             {
-                key.SetValue("InstallDirectory", BinDir);
+                key.SetValue("InstallDirectory", BinDir + Path.DirectorySeparatorChar); // with a trailing separator, as the installer writes it
                 key.SetValue("InstalledVersion", version);
             }
         }
