@@ -78,7 +78,9 @@ namespace Revigo.Tests
         public static Result Run(IExternalCommand command, ExternalCommandData data)
         {
             string message = "";
-            return command.Execute(data, ref message, new Autodesk.Revit.DB.ElementSet());
+            Result result = command.Execute(data, ref message, new Autodesk.Revit.DB.ElementSet());
+            Assert.True(message.Length == 0, message);
+            return result;
         }
 
         /// <summary>Runs act on the next form of type T once it is shown (dialogs are modal, so this is set up before).</summary>

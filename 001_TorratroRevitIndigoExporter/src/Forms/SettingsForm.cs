@@ -181,7 +181,7 @@ namespace Torratro.Revit.IndigoExporter.Forms
 			{
 				// Keeps the file name only and lower-cases it. The exposure presets select
 				// "dscs315.txt" by exact string match, so the entries must be in this form.
-				string fileNameOnly = file.Substring(file.LastIndexOf("\\") + 1);
+				string fileNameOnly = Path.GetFileName(file);
 				if (fileNameOnly != "source.txt")
 					this.cbxFilm.Items.Add(fileNameOnly.ToLower());
 			}
