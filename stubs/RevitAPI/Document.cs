@@ -18,7 +18,6 @@ namespace Autodesk.Revit.DB
         internal Document(Autodesk.Revit.ApplicationServices.Application application, string path)
         {
             Application = application;
-            PathName = path;
             ParameterBindings = new BindingMap(this);
             XElement root = XDocument.Load(path).Root;
             Title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
@@ -30,7 +29,6 @@ namespace Autodesk.Revit.DB
 
         public Autodesk.Revit.ApplicationServices.Application Application { get; }
         public string Title { get; }
-        public string PathName { get; }
         public bool IsFamilyDocument { get { return false; } }
         public bool IsModifiable { get; internal set; }
         public ProjectInfo ProjectInformation { get; }

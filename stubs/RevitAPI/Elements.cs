@@ -186,16 +186,10 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<View> views = new List<View>();
         public bool Insert(View view) { views.Add(view); return true; }
-        public int Size { get { return views.Count; } }
         public IEnumerator GetEnumerator() { return views.GetEnumerator(); }
     }
 
-    public class ElementSet : IEnumerable
-    {
-        private readonly List<Element> elements = new List<Element>();
-        public void Insert(Element element) { elements.Add(element); }
-        public IEnumerator GetEnumerator() { return elements.GetEnumerator(); }
-    }
+    public class ElementSet { }
 
     public class FilteredElementCollector
     {
@@ -208,7 +202,6 @@ namespace Autodesk.Revit.DB
             return this;
         }
         public FilteredElementIterator GetElementIterator() { return new FilteredElementIterator(elements.ToList()); }
-        public IList<Element> ToElements() { return elements.ToList(); }
     }
 
     /// <summary>
@@ -230,6 +223,5 @@ namespace Autodesk.Revit.DB
             }
         }
         public bool MoveNext() { index++; return index < elements.Count; }
-        public void Reset() { index = -1; }
     }
 }

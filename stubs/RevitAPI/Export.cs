@@ -42,7 +42,6 @@ namespace Autodesk.Revit.DB
         public double TargetDistance { get; internal set; }
         public double UpOffset { get; internal set; }
         public double RightOffset { get; internal set; }
-        public bool IsPerspective { get; internal set; }
     }
 
     public class ViewNode : RenderNode
@@ -59,7 +58,7 @@ namespace Autodesk.Revit.DB
                 camera = new CameraInfo
                 {
                     HorizontalExtent = o.Max.U - o.Min.U, VerticalExtent = o.Max.V - o.Min.V, TargetDistance = 1.0,
-                    RightOffset = (o.Max.U + o.Min.U) / 2, UpOffset = (o.Max.V + o.Min.V) / 2, IsPerspective = true
+                    RightOffset = (o.Max.U + o.Min.U) / 2, UpOffset = (o.Max.V + o.Min.V) / 2
                 };
             }
         }
@@ -123,7 +122,6 @@ namespace Autodesk.Revit.DB
         internal PolymeshTopology(MeshData mesh_) { mesh = mesh_; }
         public int NumberOfPoints { get { return mesh.Points.Count; } }
         public int NumberOfUVs { get { return mesh.UVs.Count; } }
-        public int NumberOfFacets { get { return mesh.Facets.Count; } }
         public DistributionOfNormals DistributionOfNormals
         {
             get
@@ -134,7 +132,6 @@ namespace Autodesk.Revit.DB
         }
         public XYZ GetPoint(int index) { return mesh.Points[index]; }
         public XYZ GetNormal(int index) { return mesh.Normals[index]; }
-        public IList<XYZ> GetPoints() { return mesh.Points; }
         public IList<UV> GetUVs() { return mesh.UVs; }
         public IList<PolymeshFacet> GetFacets() { return mesh.Facets; }
     }

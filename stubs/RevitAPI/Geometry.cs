@@ -14,10 +14,8 @@ namespace Autodesk.Revit.DB
         public static XYZ operator -(XYZ a, XYZ b) { return new XYZ(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
         public static XYZ operator *(XYZ a, double s) { return new XYZ(a.X * s, a.Y * s, a.Z * s); }
         public static XYZ operator *(double s, XYZ a) { return a * s; }
-        public double DotProduct(XYZ b) { return X * b.X + Y * b.Y + Z * b.Z; }
         public XYZ CrossProduct(XYZ b) { return new XYZ(Y * b.Z - Z * b.Y, Z * b.X - X * b.Z, X * b.Y - Y * b.X); }
-        public double GetLength() { return Math.Sqrt(DotProduct(this)); }
-        public XYZ Normalize() { double l = GetLength(); return l == 0 ? new XYZ(0, 0, 0) : this * (1.0 / l); }
+        public XYZ Normalize() { double l = Math.Sqrt(X * X + Y * Y + Z * Z); return l == 0 ? new XYZ(0, 0, 0) : this * (1.0 / l); }
     }
 
     public class UV

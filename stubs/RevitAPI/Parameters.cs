@@ -111,7 +111,7 @@ namespace Autodesk.Revit.DB
         public Definitions Definitions { get; }
     }
 
-    public class Definitions : IEnumerable
+    public class Definitions
     {
         private readonly DefinitionFile file;
         internal readonly List<ExternalDefinition> list = new List<ExternalDefinition>();
@@ -125,15 +125,13 @@ namespace Autodesk.Revit.DB
             file.Save();
             return def;
         }
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
-    public class CategorySet : IEnumerable
+    public class CategorySet
     {
         internal readonly List<Category> list = new List<Category>();
         public bool Insert(Category category) { list.Add(category); return true; }
         public bool Contains(Category category) { return list.Any(c => c.Id == category.Id); }
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Binding { }
@@ -190,7 +188,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Parameter> list;
         internal ParameterSet(List<Parameter> list_) { list = list_; }
-        public int Size { get { return list.Count; } }
         public ParameterSetIterator ForwardIterator() { return new ParameterSetIterator(list); }
     }
 
@@ -228,7 +225,7 @@ namespace Autodesk.Revit.DB
 
     public enum TransactionStatus { Uninitialized, Started, Committed, RolledBack, Error }
 
-    public class Transaction : IDisposable
+    public class Transaction
     {
         private readonly Document document;
         public Transaction(Document document_, string name) { document = document_; Name = name; }
@@ -240,7 +237,5 @@ namespace Autodesk.Revit.DB
             return TransactionStatus.Started;
         }
         public TransactionStatus Commit() { document.IsModifiable = false; return TransactionStatus.Committed; }
-        public TransactionStatus RollBack() { document.IsModifiable = false; return TransactionStatus.RolledBack; }
-        public void Dispose() { document.IsModifiable = false; }
     }
 }
