@@ -197,6 +197,25 @@ namespace Revigo.Tests
         }
 
         [Fact]
+        public void AdditionalTexturePathsComeFromRevitIni()
+        {
+            string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            string folder = Path.Combine(TestEnv.Dir, "config");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+            try
+            {
+                Assert.Empty(RevigoUtils.GetAdditionalRenderAppearancePaths());
+                Directory.CreateDirectory(Path.GetDirectoryName(RevigoConstants.Revitini_Dir));
+                File.WriteAllLines(RevigoConstants.Revitini_Dir, new[] { "[Other]", "AdditionalRenderAppearancePaths=x", "[Directories]", "AdditionalRenderAppearancePaths=C:\\a|D:\\b c" });
+
+                Assert.Equal(new[] { "C:\\a", "D:\\b c" }, RevigoUtils.GetAdditionalRenderAppearancePaths());
+            }
+            finally { Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config); }
+        }
+
+        [Fact]
         public void MeshFilesHoldCountsThenVerticesNormalsUvsAndTriangles()
         {
             string path = Path.Combine(TestEnv.Dir, "test.igmesh");

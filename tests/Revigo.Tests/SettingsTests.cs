@@ -71,11 +71,19 @@ namespace Revigo.Tests
             Assert.Equal(Result.Failed, TestEnv.Run(new SettingsCommand(), data));
         }
 
-        [Fact]
-        public void CancelledSettingsAreNotStored()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CancelledSettingsAreNotStored(bool escape)
         {
             ExternalCommandData data = TestEnv.Open();
-            TestEnv.OnDialog<SettingsForm>(f => C<Button>(f, "btnCancel").PerformClick());
+            TestEnv.OnDialog<SettingsForm>(f =>
+            {
+                if (escape)
+                    TestEnv.Call(f, "ProcessCmdKey", Message.Create(f.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero), Keys.Escape);
+                else
+                    C<Button>(f, "btnCancel").PerformClick();
+            });
 
             Assert.Equal(Result.Failed, TestEnv.Run(new SettingsCommand(), data));
 
