@@ -68,15 +68,19 @@ namespace Revigo.Tests
             Assert.DoesNotContain(scene.Elements("material"), m => (string)m.Element("name") == "Paint");
             Assert.Equal((string)wood.Element("uid"), (string)scene.Elements("model2").First().Element("materials").Element("material_uid"));
 
-            // Opened again, the material shows as assigned; cancelling stores nothing new.
+            // Opened again, the material shows as assigned and can be removed.
             string label = null;
             TestEnv.OnDialog<MaterialEditorForm>(f =>
             {
                 label = TestEnv.Find<Label>(f, "lblCustomMaterial").Text;
-                TestEnv.Find<Button>(f, "btnCancel").PerformClick();
+                TestEnv.Find<Button>(f, "btnRemove").PerformClick();
+                TestEnv.Find<Button>(f, "btnOK").PerformClick();
             });
-            Assert.Equal(Result.Failed, TestEnv.Run(new MaterialsCommand(), data));
+            Assert.Equal(Result.Succeeded, TestEnv.Run(new MaterialsCommand(), data));
             Assert.Equal("Custom Indigo material assigned", label);
+            database = new MaterialDatabase();
+            database.DeserializeMaterialDatabase(data);
+            Assert.Empty(database.Database);
         }
 
         [Fact]
