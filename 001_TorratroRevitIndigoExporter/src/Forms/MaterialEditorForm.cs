@@ -86,11 +86,12 @@ namespace Torratro.Revit.IndigoExporter.Forms
 				string igmPath = IndigoMaterialUnpacker.getUnpackedIGMPathForMatFile(materialPath);
 				XmlDocument igm = new XmlDocument();
 				igm.Load(igmPath);
+				string igmDir = Path.GetDirectoryName(Path.GetFullPath(igmPath));
 				foreach (XmlNode path in igm.GetElementsByTagName("path"))
 				{
-					string full = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(igmPath)), path.InnerText.Trim());
-					if (!Path.IsPathRooted(path.InnerText.Trim()) && File.Exists(full))
-						path.InnerText = full;
+					string relative = path.InnerText.Trim();
+					if (!Path.IsPathRooted(relative) && File.Exists(Path.Combine(igmDir, relative)))
+						path.InnerText = Path.Combine(igmDir, relative);
 				}
 
 				RevigoSDKExtrasMaterial custom = new RevigoSDKExtrasMaterial();
