@@ -141,6 +141,34 @@ namespace Revigo.Tests
             Assert.Equal("Ortho 999 70 True 500", settings.cameraName + " " + settings.width + " " + settings.envmapLuminance + " " + settings.vignetting + " " + settings.grassScatterDensity);
         }
 
+        /// <summary>Stored data that names the settings type but holds a value of another library's type.</summary>
+        [Serializable]
+        private class OtherTypeSettings : ISerializable
+        {
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                info.SetType(typeof(RevigoRenderSettingsV2));
+                info.AddValue("width", 5);
+                info.AddValue("other", new Version(1, 2));
+            }
+        }
+
+        [Fact]
+        public void StoredSettingsHoldingOtherTypesAreRefused()
+        {
+            ExternalCommandData data = TestEnv.Open();
+            var stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, new OtherTypeSettings());
+            string message = "";
+            Store(data, () =>
+            {
+                RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsName, new Guid(RevigoConstants.ParamSettingsGuid), Convert.ToBase64String(stream.ToArray()), data, ref message);
+                RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsVersionName, new Guid(RevigoConstants.ParamSettingsVersionGuid), "2", data, ref message);
+            });
+
+            Assert.Null(SettingsDatabase.DeserializeSettingsDatabase(data));
+        }
+
         [Fact]
         public void MissingFieldsFallBackToDefaults()
         {
