@@ -110,13 +110,17 @@ namespace Autodesk.Revit.DB
                         var s = Add(new FamilySymbol(), x, id, Category(x));
                         s.Family = new Family { Name = (string)x.Attribute("family") };
                         s.meshes.AddRange(x.Elements("mesh").Select(ReadMesh));
+                        s.instances.AddRange(x.Elements("familyInstance").Select(n => ReadInstance(new FamilyInstance(), n)));
                         break;
                     }
                 case "familyInstance":
+                    ReadInstance(Add(new FamilyInstance(), x, id, Category(x)), x);
+                    break;
+                case "link":
                     {
-                        var i = Add(new FamilyInstance(), x, id, Category(x));
-                        i.Symbol = (FamilySymbol)GetElement(new ElementId((int)x.Attribute("symbol")));
-                        i.transform = ReadTransform(x);
+                        var l = Add(new RevitLinkInstance(), x, id, BuiltInCategory.INVALID);
+                        l.document = new Document(Application, Path.Combine(dir, (string)x.Attribute("document")));
+                        l.transform = ReadTransform(x);
                         break;
                     }
                 case "light":
@@ -127,6 +131,14 @@ namespace Autodesk.Revit.DB
                         break;
                     }
             }
+        }
+
+        /// <summary>A placed family type; within a family type's element, it is nested in that type.</summary>
+        private FamilyInstance ReadInstance(FamilyInstance i, XElement x)
+        {
+            i.Symbol = (FamilySymbol)GetElement(new ElementId((int)x.Attribute("symbol")));
+            i.transform = ReadTransform(x);
+            return i;
         }
 
         private static BuiltInCategory Category(XElement x)

@@ -91,6 +91,7 @@ namespace Autodesk.Revit.DB
     {
         public Family Family { get; internal set; }
         internal readonly List<MeshData> meshes = new List<MeshData>();
+        internal readonly List<FamilyInstance> instances = new List<FamilyInstance>();
     }
 
     public class FamilyInstance : Element
@@ -104,6 +105,13 @@ namespace Autodesk.Revit.DB
     public class GenericElement : Element
     {
         internal readonly List<MeshData> meshes = new List<MeshData>();
+    }
+
+    /// <summary>A linked model: another document placed with a transform.</summary>
+    public class RevitLinkInstance : Element
+    {
+        internal Document document;
+        internal Transform transform = Transform.Identity;
     }
 
     /// <summary>A light source: a transform and a light asset.</summary>

@@ -138,7 +138,8 @@ namespace Autodesk.Revit.DB
 
     /// <summary>
     /// Walks the document's geometry into the context: Start, the view, then per element its
-    /// materials before their meshes (family instances inside instance nodes), lights, the ends, Finish.
+    /// materials before their meshes (family instances inside instance nodes, nested ones inside
+    /// their host's, linked documents inside link nodes), lights, the ends, Finish.
     /// </summary>
     public class CustomExporter
     {
@@ -152,37 +153,56 @@ namespace Autodesk.Revit.DB
         {
             if (!context.Start()) return;
             if (context.OnViewBegin(new ViewNode(view)) == RenderNodeAction.Proceed)
-            {
-                foreach (Element e in document.elements.ToList())
-                {
-                    if (context.IsCanceled()) break;
-                    if (!(e is GenericElement || e is FamilyInstance || e is LightElement)) continue;
-                    if (context.OnElementBegin(e.Id) == RenderNodeAction.Skip) continue;
-                    var instance = e as FamilyInstance;
-                    if (instance != null)
-                    {
-                        var node = new InstanceNode(instance.Symbol.Id, instance.GetTransform()) { NodeName = instance.Name };
-                        if (context.OnInstanceBegin(node) == RenderNodeAction.Proceed)
-                            ExportMeshes(instance.Symbol.meshes);
-                        context.OnInstanceEnd(node);
-                    }
-                    else if (e is GenericElement)
-                        ExportMeshes(((GenericElement)e).meshes);
-                    else
-                        context.OnLight(new LightNode(e.Name, ((LightElement)e).transform, ((LightElement)e).asset));
-                    context.OnElementEnd(e.Id);
-                }
-            }
+                ExportElements(document);
             context.OnViewEnd(view.Id);
             context.Finish();
         }
 
-        private void ExportMeshes(List<MeshData> meshes)
+        /// <summary>The document's elements; a linked document's inside a link node.</summary>
+        private void ExportElements(Document doc)
+        {
+            foreach (Element e in doc.elements.ToList())
+            {
+                if (context.IsCanceled()) break;
+                if (!(e is GenericElement || e is FamilyInstance || e is LightElement || e is RevitLinkInstance)) continue;
+                if (context.OnElementBegin(e.Id) == RenderNodeAction.Skip) continue;
+                var link = e as RevitLinkInstance;
+                if (e is FamilyInstance)
+                    ExportInstance(doc, (FamilyInstance)e);
+                else if (link != null)
+                {
+                    var node = new LinkNode(link.document, link.transform) { NodeName = link.Name };
+                    if (context.OnLinkBegin(node) == RenderNodeAction.Proceed)
+                        ExportElements(link.document);
+                    context.OnLinkEnd(node);
+                }
+                else if (e is GenericElement)
+                    ExportMeshes(doc, ((GenericElement)e).meshes);
+                else
+                    context.OnLight(new LightNode(e.Name, ((LightElement)e).transform, ((LightElement)e).asset));
+                context.OnElementEnd(e.Id);
+            }
+        }
+
+        /// <summary>The type's geometry, then its nested instances, each with its transform relative to this one.</summary>
+        private void ExportInstance(Document doc, FamilyInstance instance)
+        {
+            var node = new InstanceNode(instance.Symbol.Id, instance.GetTransform()) { NodeName = instance.Name };
+            if (context.OnInstanceBegin(node) == RenderNodeAction.Proceed)
+            {
+                ExportMeshes(doc, instance.Symbol.meshes);
+                foreach (FamilyInstance nested in instance.Symbol.instances)
+                    ExportInstance(doc, nested);
+            }
+            context.OnInstanceEnd(node);
+        }
+
+        private void ExportMeshes(Document doc, List<MeshData> meshes)
         {
             foreach (MeshData m in meshes)
             {
                 if (context.IsCanceled()) return;
-                var mat = document.GetElement(m.MaterialId) as Material;
+                var mat = doc.GetElement(m.MaterialId) as Material;
                 context.OnMaterial(new MaterialNode(m.MaterialId, mat != null ? mat.Color : new Color(128, 128, 128)));
                 context.OnPolymesh(new PolymeshTopology(m));
             }

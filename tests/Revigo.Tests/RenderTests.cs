@@ -52,6 +52,41 @@ namespace Revigo.Tests
             Assert.Matches("scene.igs --thread_priority belownormal", File.ReadAllText(log));
         }
 
+        private const string View = "<view3d id='10' name='Persp' perspective='true' eye='0 -30 5' forward='0 1 0' up='0 0 1' outline='-0.6 -0.4 0.6 0.4'/>";
+
+        private static XElement Render(string model)
+        {
+            Assert.Equal(Result.Succeeded, TestEnv.Run(new RenderCommand(), TestEnv.Open(model)));
+            return XDocument.Load(Path.Combine(TestEnv.ExportDir, "scene.igs")).Root;
+        }
+
+        [Fact]
+        public void NestedFamilyInstancesKeepTheGeometryOfTheEnclosingOne()
+        {
+            XElement scene = Render("<document>" + View + @"
+  <familySymbol id='40' family='Chair'><mesh points='0 0 0 1 0 0 0 1 0' facets='0 1 2'/></familySymbol>
+  <familySymbol id='43' family='Table'><mesh points='0 0 0 2 0 0 0 2 0' facets='0 1 2'/><familyInstance symbol='40' origin='0 0 10'/></familySymbol>
+  <familyInstance id='44' symbol='43' origin='10 0 0'/></document>");
+
+            Assert.Equal(new[] { "Chair 1 3.048 0 3.048", "Table 1 3.048 0 0" },
+                scene.Elements("model2").Select(m => ((string)m.Element("name")).Split('_')[0] + " " + (string)m.Element("keyframe").Element("pos")));
+        }
+
+        [Fact]
+        public void LinkedModelsUseTheirOwnMaterials()
+        {
+            Func<int, string> mesh = id => "<element id='3" + id + "'><mesh material='" + id + "' points='0 0 0 1 0 0 0 1 0' facets='0 1 2'/></element>";
+            Func<int, string, string> material = (id, name) => "<material id='" + id + "' name='" + name + "'><asset><property name='BaseSchema' type='String' value='GenericSchema'/></asset></material>";
+            File.WriteAllText(Path.Combine(TestEnv.Dir, "linked.xml"), "<document>" + material(20, "Stone") + material(21, "Slate") + mesh(20) + mesh(21) + "</document>");
+
+            // The ids the host's meshes use before and after the link are the link's first and last.
+            XElement scene = Render("<document>" + View + material(20, "Paint") + material(21, "Brick") + mesh(20)
+                + "<link id='60' document='linked.xml' origin='5 0 0'/>" + mesh(21) + "</document>");
+
+            var uids = scene.Elements("material").ToDictionary(m => (string)m.Element("name"), m => (string)m.Element("uid"));
+            Assert.Equal(new[] { "Paint", "Stone", "Slate", "Brick" }.Select(n => uids[n]), scene.Elements("model2").Select(m => (string)m.Element("materials").Element("material_uid")));
+        }
+
         [Fact]
         public void RenderWithTooOldIndigoShowsTheVersionMessage()
         {

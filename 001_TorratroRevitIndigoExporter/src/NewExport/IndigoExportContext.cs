@@ -40,9 +40,11 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		private bool m_cancelled = false;
 		/// <summary>
 		/// Non-null only between OnInstanceBegin and OnInstanceEnd; while it is set, polymeshes go
-		/// into this shared mesh instead of a standalone "Global" mesh.
+		/// into this shared mesh instead of a standalone "Global" mesh. A nested instance's begin
+		/// keeps the enclosing instance's mesh on m_outer_instance_meshes, and its end takes it back.
 		/// </summary>
 		private IndigoMesh m_instance_mesh = null;
+		private Stack<IndigoMesh> m_outer_instance_meshes = new Stack<IndigoMesh>();
 
 		private TextWriter m_xml_writer = null;
 		private TextWriter m_log_writer = null;
@@ -146,6 +148,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 				// Pushed here and popped in OnInstanceEnd; the pair must stay balanced, or meshes
 				// exported later get a wrong transform.
 				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(((GroupNode)node).GetTransform()));
+				m_outer_instance_meshes.Push(m_instance_mesh);
 				m_instance_mesh = IndigoBeginMesh(RevigoUtils.MakeValidFileName(model_name));
 			}
 			catch (Exception e)
@@ -164,7 +167,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 				// Written with the accumulated instance transform, so vertices are kept in
 				// instance-local coordinates.
 				IndigoEndMesh(m_instance_mesh, m_TransformationStack.Peek());
-				m_instance_mesh = null;
+				m_instance_mesh = m_outer_instance_meshes.Pop();
 				m_current_family_symbol = null;
 				m_TransformationStack.Pop();
 			}
@@ -224,6 +227,8 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 				// The document goes on the stack first, because the material table lookup below
 				// goes through m_document.
 				m_DocumentStack.Push(node.GetDocument());
+				// Material ids belong to a document, so the last one seen says nothing here.
+				m_current_material_id = ElementId.InvalidElementId;
 				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(((GroupNode)node).GetTransform()));
 				// A document's table is made on first entry only; later links to the same document
 				// reuse the materials it already exported.
@@ -251,6 +256,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 				// stacks must have been pushed by the matching OnLinkBegin.
 				m_TransformationStack.Pop();
 				m_DocumentStack.Pop();
+				m_current_material_id = ElementId.InvalidElementId;
 				if (!m_document_materials.TryGetValue(m_document.GetHashCode(), out m_scene_materials))
 					throw new Exception("Fatal error: Failed to retrieve material dictionary for parent project");
 			}
