@@ -1,9 +1,11 @@
 // Stand-in for the Indigo renderer: renders nothing. Started with a scene it records the
-// command line it got, on standard output and in indigo_commandline.log beside it.
+// command line it got (an argument holding a space in quotes), on standard output and in
+// indigo_commandline.log beside it.
 // "--register [VERSION]" registers this folder as the installation, as the installer would;
 // "--unregister" removes that registration.
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 
 namespace IndigoStandIn
@@ -31,7 +33,7 @@ namespace IndigoStandIn
                 Console.WriteLine("Unregistered");
                 return 0;
             }
-            string line = "indigo " + string.Join(" ", args);
+            string line = "indigo " + string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a));
             Console.WriteLine(line);
             File.AppendAllText(Path.Combine(dir, "indigo_commandline.log"), line + Environment.NewLine);
             return 0;

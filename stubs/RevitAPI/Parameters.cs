@@ -225,17 +225,20 @@ namespace Autodesk.Revit.DB
 
     public enum TransactionStatus { Uninitialized, Started, Committed, RolledBack, Error }
 
-    public class Transaction
+    public class Transaction : IDisposable
     {
         private readonly Document document;
+        private bool started;
         public Transaction(Document document_, string name) { document = document_; Name = name; }
         public string Name { get; }
         public TransactionStatus Start()
         {
             if (document.IsModifiable) return TransactionStatus.Error;
-            document.IsModifiable = true;
+            document.IsModifiable = started = true;
             return TransactionStatus.Started;
         }
-        public TransactionStatus Commit() { document.IsModifiable = false; return TransactionStatus.Committed; }
+        public TransactionStatus Commit() { document.IsModifiable = started = false; return TransactionStatus.Committed; }
+        /// <summary>Ends a transaction still started; the stand-in keeps no undo record, so what it changed stays.</summary>
+        public void Dispose() { if (started) document.IsModifiable = started = false; }
     }
 }

@@ -95,6 +95,22 @@ namespace Revigo.Tests
         }
 
         [Fact]
+        public void UnreadableStoredMaterialsAreNeitherShownNorOverwritten()
+        {
+            ExternalCommandData data = TestEnv.Open();
+            string message = "";
+            TestEnv.Store(data, () => RevigoUtils.setPerDocParameter(RevigoConstants.ParamMaterialsName, new Guid(RevigoConstants.ParamMaterialsGuid), "AAAA", data, ref message));
+            EventHandler dialog = TestEnv.OnDialog<MaterialEditorForm>(f => TestEnv.Find<Button>(f, "btnOK").PerformClick());
+
+            Result result = new MaterialsCommand().Execute(data, ref message, new Autodesk.Revit.DB.ElementSet());
+            Application.Idle -= dialog;
+
+            Assert.Equal(Result.Cancelled, result);
+            Assert.Equal("The stored Indigo materials could not be read, so they are left unchanged.", message);
+            Assert.Equal("AAAA", RevigoUtils.getPerDocParameter(new Guid(RevigoConstants.ParamMaterialsGuid), data, ref message));
+        }
+
+        [Fact]
         public void IgmFilesAreUsedWhereTheyAre()
         {
             Assert.Equal("/some/where/m.IGM", IndigoMaterialUnpacker.getUnpackedIGMPathForMatFile("/some/where/m.IGM"));

@@ -49,7 +49,8 @@ namespace Revigo.Tests
 
             for (int i = 0; i < 100 && !File.Exists(log); i++)
                 Thread.Sleep(100);
-            Assert.Matches("scene.igs --thread_priority belownormal", File.ReadAllText(log));
+            // The temp folder's name holds a space; the scene path still reaches the renderer whole.
+            Assert.Contains("indigo \"" + Path.Combine(TestEnv.Dir, "user temp") + "\\IndigoForRevit\\scene.igs\" --thread_priority belownormal", File.ReadAllLines(log));
         }
 
         private const string View = "<view3d id='10' name='Persp' perspective='true' eye='0 -30 5' forward='0 1 0' up='0 0 1' outline='-0.6 -0.4 0.6 0.4'/>";

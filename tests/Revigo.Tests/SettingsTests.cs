@@ -22,14 +22,6 @@ namespace Revigo.Tests
 
         private static T C<T>(Form f, string name) where T : Control { return TestEnv.Find<T>(f, name); }
 
-        private static void Store(ExternalCommandData data, Action store)
-        {
-            var t = new Transaction(data.Application.ActiveUIDocument.Document, "test");
-            t.Start();
-            store();
-            t.Commit();
-        }
-
         [Fact]
         public void SettingsDialogStoresWhatTheUserChose()
         {
@@ -110,7 +102,7 @@ namespace Revigo.Tests
             ExternalCommandData data = TestEnv.Open();
             var settings = new RevigoRenderSettingsV2 { cameraName = "Ortho", width = 640, height = 320, exposurePreset = 2, lightingEnv = 2 };
             settings.grassScatterMaterials.Add("Paint");
-            Store(data, () => SettingsDatabase.SerializeSettingsDatabase(settings, data));
+            TestEnv.Store(data, () => SettingsDatabase.SerializeSettingsDatabase(settings, data));
 
             Assert.Equal(Result.Succeeded, TestEnv.Run(new RenderCommand(), data));
 
@@ -133,7 +125,7 @@ namespace Revigo.Tests
             var stream = new MemoryStream();
             new BinaryFormatter().Serialize(stream, new RevigoRenderSettings { cameraName = "Ortho", width = 999, envmapLuminance = 70 });
             string message = "";
-            Store(data, () => RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsName, new Guid(RevigoConstants.ParamSettingsGuid),
+            TestEnv.Store(data, () => RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsName, new Guid(RevigoConstants.ParamSettingsGuid),
                 Convert.ToBase64String(stream.ToArray()), data, ref message));
 
             RevigoRenderSettingsV2 settings = SettingsDatabase.DeserializeSettingsDatabase(data);
@@ -160,7 +152,7 @@ namespace Revigo.Tests
             var stream = new MemoryStream();
             new BinaryFormatter().Serialize(stream, new OtherTypeSettings());
             string message = "";
-            Store(data, () =>
+            TestEnv.Store(data, () =>
             {
                 RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsName, new Guid(RevigoConstants.ParamSettingsGuid), Convert.ToBase64String(stream.ToArray()), data, ref message);
                 RevigoUtils.setPerDocParameter(RevigoConstants.ParamSettingsVersionName, new Guid(RevigoConstants.ParamSettingsVersionGuid), "2", data, ref message);

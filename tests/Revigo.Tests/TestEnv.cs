@@ -46,15 +46,15 @@ namespace Revigo.Tests
 
         static TestEnv()
         {
-            Environment.SetEnvironmentVariable("TEMP", Path.Combine(Dir, "temp"));
+            Environment.SetEnvironmentVariable("TEMP", Path.Combine(Dir, "user temp"));
             Environment.SetEnvironmentVariable("APPDATA", Path.Combine(Dir, "appdata"));
-            Directory.CreateDirectory(Path.Combine(Dir, "temp"));
+            Directory.CreateDirectory(Path.Combine(Dir, "user temp"));
             Register("4.4.15");
         }
 
         public static void Init() { }
 
-        public static string ExportDir { get { return Path.Combine(Dir, "temp", "IndigoForRevit"); } }
+        public static string ExportDir { get { return Path.Combine(Dir, "user temp", "IndigoForRevit"); } }
 
         public static void Register(string version)
         {
@@ -83,8 +83,20 @@ namespace Revigo.Tests
             return result;
         }
 
-        /// <summary>Runs act on the next form of type T once it is shown (dialogs are modal, so this is set up before).</summary>
-        public static void OnDialog<T>(Action<T> act, Func<T, bool> match = null) where T : Form
+        /// <summary>Stores in the document inside a transaction, as the commands do.</summary>
+        public static void Store(ExternalCommandData data, Action store)
+        {
+            var t = new Autodesk.Revit.DB.Transaction(data.Application.ActiveUIDocument.Document, "test");
+            t.Start();
+            store();
+            t.Commit();
+        }
+
+        /// <summary>
+        /// Runs act on the next form of type T once it is shown (dialogs are modal, so this is set up
+        /// before); the handler is returned so that a test whose dialog is not to open can drop it.
+        /// </summary>
+        public static EventHandler OnDialog<T>(Action<T> act, Func<T, bool> match = null) where T : Form
         {
             EventHandler handler = null;
             handler = (s, e) =>
@@ -96,6 +108,7 @@ namespace Revigo.Tests
                 act(form);
             };
             Application.Idle += handler;
+            return handler;
         }
 
         /// <summary>Closes the next message box, handing its text to read.</summary>

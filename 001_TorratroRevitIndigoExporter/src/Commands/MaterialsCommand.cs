@@ -37,16 +37,20 @@ namespace Torratro.Revit.IndigoExporter.Commands
                 // data during loading and editing.
                 m_commandData = commandData;
                 MaterialDatabase database = new MaterialDatabase();
-                database.DeserializeMaterialDatabase(m_commandData);
+                // Stored materials that cannot be read are not shown, so OK cannot overwrite them.
+                string stored_message = "";
+                if (!database.DeserializeMaterialDatabase(m_commandData) && RevigoUtils.getPerDocParameter(new Guid(RevigoConstants.ParamMaterialsGuid), m_commandData, ref stored_message).Length > 0)
+                    throw new Exception("The stored Indigo materials could not be read, so they are left unchanged.");
 
                     using (MaterialEditorForm materialEditorForm = new MaterialEditorForm(database, m_commandData))
                     {
                         materialEditorForm.StartPosition = FormStartPosition.CenterParent;
                         if (materialEditorForm.ShowDialog() == DialogResult.OK)
                         {
-                            Transaction transaction = new Transaction(commandData.Application.ActiveUIDocument.Document, "Indigo Materials");
+                            using (Transaction transaction = new Transaction(commandData.Application.ActiveUIDocument.Document, "Indigo Materials"))
                             // Saving materials changes the project, so it runs only inside a
-                            // started transaction and is committed afterwards.
+                            // started transaction and is committed afterwards; one left
+                            // uncommitted by an error is rolled back when it is disposed.
                             if (transaction.Start() == TransactionStatus.Started)
                             {
                                 database.SerializeMaterialDatabase(materialEditorForm.allRevitMaterials, m_commandData);
@@ -66,8 +70,10 @@ namespace Torratro.Revit.IndigoExporter.Commands
                     }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // The exception text is handed back to Revit through message.
+                message = ex.Message;
                 return Result.Cancelled;
             }
             // Reached only when the editor is closed without OK.

@@ -42,9 +42,10 @@ namespace Torratro.Revit.IndigoExporter.Commands
                             settingsForm.StartPosition = FormStartPosition.CenterParent;
                             if (settingsForm.ShowDialog() == DialogResult.OK)
                             {
-                                Transaction transaction = new Transaction(commandData.Application.ActiveUIDocument.Document, "Indigo Settings");
+                                using (Transaction transaction = new Transaction(commandData.Application.ActiveUIDocument.Document, "Indigo Settings"))
                                 // Storing settings changes the project, so it happens only inside
-                                // a started transaction, which is committed right after.
+                                // a started transaction, which is committed right after; one left
+                                // uncommitted by an error is rolled back when it is disposed.
                                 if (transaction.Start() == TransactionStatus.Started)
                                 {
                                 SettingsDatabase.SerializeSettingsDatabase(settingsForm.settings, commandData);

@@ -53,9 +53,8 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			{
 				string indigo_path = RevigoUtils.GetIndigoPath() + "\\indigo.exe";
 
-				// The scene path is not quoted. A temp directory containing spaces would split
-				// into several arguments.
-				string arguments = scenePath + " --thread_priority belownormal";
+				// The scene path is quoted, so a temp directory containing spaces stays one argument.
+				string arguments = "\"" + scenePath + "\" --thread_priority belownormal";
 				if (settings.useNetwork)
 				{
 					arguments += " -n wm"; // For distrubuted rendering
@@ -63,7 +62,8 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
 				ProcessStartInfo startInfo = new ProcessStartInfo(indigo_path, arguments);
 
-				Process irenderProcess = Process.Start(startInfo);
+				// The renderer runs on by itself; only this process's handle to it is released.
+				using (Process irenderProcess = Process.Start(startInfo)) { }
 			}
 			catch (Exception)
 			{
