@@ -76,8 +76,8 @@ namespace Torratro.Revit.IndigoExporter
         {
             writeOpenElement(mTextWriter, "skylight", 1);
 
-	        mTextWriter.WriteLine("\t\t<sundir>"+ sundir.X.ToString()+" "+ sundir.Y.ToString()+" "+ sundir.Z.ToString() +"</sundir>");
-	        mTextWriter.WriteLine("\t\t<turbidity>"+ turbidity.ToString() + "</turbidity>");
+	        mTextWriter.WriteLine("\t\t<sundir>"+ sundir.X.ToString(CultureInfo.InvariantCulture)+" "+ sundir.Y.ToString(CultureInfo.InvariantCulture)+" "+ sundir.Z.ToString(CultureInfo.InvariantCulture) +"</sundir>");
+	        mTextWriter.WriteLine("\t\t<turbidity>"+ turbidity.ToString(CultureInfo.InvariantCulture) + "</turbidity>");
 	        mTextWriter.WriteLine("\t\t<model>captured-simulation</model>");
 
             writeCloseElement(mTextWriter, "skylight", 1);
@@ -200,7 +200,7 @@ namespace Torratro.Revit.IndigoExporter
         public static void writeInclude(TextWriter tw, String include)
         {
             writeOpenElement(tw, "include", 1);
-            writeString(tw, "pathname", include, 2);
+            writeString(tw, "pathname", SerialisationUtils.serialiseStringXml(include), 2);
             writeCloseElement(tw, "include", 1);
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -86,6 +87,26 @@ namespace Revigo.Tests
 
             var uids = scene.Elements("material").ToDictionary(m => (string)m.Element("name"), m => (string)m.Element("uid"));
             Assert.Equal(new[] { "Paint", "Stone", "Slate", "Brick" }.Select(n => uids[n]), scene.Elements("model2").Select(m => (string)m.Element("materials").Element("material_uid")));
+        }
+
+        [Fact]
+        public void SceneNumbersAreWrittenAlikeInEveryCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            var tw = new StringWriter();
+            try
+            {
+                new LinearTonemapping(1.5f, new SceneNodeUID(1)).writeXMLElement(tw);
+                new ReinhardTonemapping(0.5f, 1.5f, 2.5f, new SceneNodeUID(2)).writeXMLElement(tw);
+                new CameraTonemapping(100.5f, -0.5f, "film.txt", new SceneNodeUID(3)).writeXMLElement(tw);
+                new IndigoXMLwriter(tw).writeSunElement(new Vector(0.5, 0.25, 1), 2.5f);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+
+            XElement xml = XElement.Parse("<s>" + tw + "</s>");
+            Assert.Equal("1.5 0.5 1.5 2.5 -0.5 100.5 film.txt 0.5 0.25 1 2.5 captured-simulation",
+                string.Join(" ", xml.Descendants().Where(e => !e.HasElements && e.Name != "uid").Select(e => e.Value)));
         }
 
         [Fact]

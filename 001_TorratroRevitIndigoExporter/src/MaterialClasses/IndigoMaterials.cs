@@ -92,7 +92,7 @@ namespace Torratro.Revit.IndigoExporter.MaterialClasses
         {
             string result = "<medium>\n";
             result += "\t<uid>" + UniqueID + "</uid>";
-            result += "\t<name>" + name + "</name>\n";
+            result += "\t<name>" + SerialisationUtils.serialiseStringXml(name) + "</name>\n";
             result += "\t<precedence>" + Precedence.ToString() + "</precedence>\n";
             result += "\t<basic>\n";
             result += "\t\t<ior>" + IOR.ToString(CultureInfo.InvariantCulture) + "</ior>\n";

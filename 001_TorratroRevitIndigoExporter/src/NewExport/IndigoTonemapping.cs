@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 
 namespace Torratro.Revit.IndigoExporter.NewExport
@@ -22,9 +23,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             tw.WriteLine("\t<tonemapping>");
             IndigoXMLwriter.writeString(tw, "uid", UniqueID.ToString(), 2);
             tw.WriteLine("\t\t<linear>");
-            // float.ToString uses the current culture, so on systems with a comma decimal
-            // separator the value is written with a comma.
-            tw.WriteLine("\t\t\t<scale>" + scale.ToString() + "</scale>");
+            tw.WriteLine("\t\t\t<scale>" + scale.ToString(CultureInfo.InvariantCulture) + "</scale>");
             tw.WriteLine("\t\t</linear>");
             tw.WriteLine("\t</tonemapping>");
         }
@@ -57,9 +56,9 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             tw.WriteLine("\t<tonemapping>");
             IndigoXMLwriter.writeString(tw, "uid", UniqueID.ToString(), 2);
             tw.WriteLine("\t\t<reinhard>");
-            tw.WriteLine("\t\t\t<pre_scale>" + pre.ToString() + "</pre_scale>");
-            tw.WriteLine("\t\t\t<post_scale>" + post.ToString() + "</post_scale>");
-            tw.WriteLine("\t\t\t<burn>" + burn.ToString() + "</burn>");
+            tw.WriteLine("\t\t\t<pre_scale>" + pre.ToString(CultureInfo.InvariantCulture) + "</pre_scale>");
+            tw.WriteLine("\t\t\t<post_scale>" + post.ToString(CultureInfo.InvariantCulture) + "</post_scale>");
+            tw.WriteLine("\t\t\t<burn>" + burn.ToString(CultureInfo.InvariantCulture) + "</burn>");
             tw.WriteLine("\t\t</reinhard>");
             tw.WriteLine("\t</tonemapping>");
         }
@@ -94,11 +93,9 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             tw.WriteLine("\t<tonemapping>");
             IndigoXMLwriter.writeString(tw, "uid", UniqueID.ToString(), 2);
             tw.WriteLine("\t\t<camera>");
-            tw.WriteLine("\t\t\t<ev_adjust>" + ev.ToString() + "</ev_adjust>");
-            tw.WriteLine("\t\t\t<film_iso>" + iso.ToString() + "</film_iso>");
-            // The path is written as is, with no XML escaping, so it must not contain characters
-            // such as '&' or '<'.
-            tw.WriteLine("\t\t\t<response_function_path>" + response + "</response_function_path>");
+            tw.WriteLine("\t\t\t<ev_adjust>" + ev.ToString(CultureInfo.InvariantCulture) + "</ev_adjust>");
+            tw.WriteLine("\t\t\t<film_iso>" + iso.ToString(CultureInfo.InvariantCulture) + "</film_iso>");
+            tw.WriteLine("\t\t\t<response_function_path>" + Torratro.Revit.IndigoExporter.Utils.SerialisationUtils.serialiseStringXml(response) + "</response_function_path>");
             tw.WriteLine("\t\t</camera>");
             tw.WriteLine("\t</tonemapping>");
         }
