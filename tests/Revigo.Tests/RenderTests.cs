@@ -180,6 +180,37 @@ namespace Revigo.Tests
             Assert.Equal(result.Last().UniqueID.ToString(), (string)material.Element("uid"));
         }
 
+        private static XElement ConvertMaterial(Asset asset, params string[] texturePaths)
+        {
+            var ctx = new MaterialConverterContext { mat_appearance = asset, material_name = "m", base_colour = new Color(255, 0, 0), additional_texture_paths = texturePaths };
+            var counter = new UIDCounter(1);
+            return XDocument.Parse("<s>" + IndigoMaterialConverter.ConvertToIndigoMaterial(ref counter, ctx).Last().XML() + "</s>").Root.Elements("material").Last();
+        }
+
+        [Fact]
+        public void BurnishedMasonryIsGlossy()
+        {
+            XElement material = ConvertMaterial(Asset("MasonryCMUSchema", new AssetPropertyInteger("masonrycmu_application", 0)));
+
+            Assert.Equal("8", material.Element("phong").Element("exponent").Value.Trim());
+        }
+
+        [Fact]
+        public void TexturesWithUpperCaseExtensionsAreUsed()
+        {
+            string folder = Path.Combine(TestEnv.Dir, "textures");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "stone.jpg"), "");
+            var bitmap = new AssetProperties("bitmap", AssetPropertyType.APT_Properties);
+            bitmap.Add(new AssetPropertyString("unifiedbitmap_Bitmap", "STONE.JPG"));
+            var diffuse = new AssetPropertyString("generic_diffuse", "");
+            diffuse.AddConnectedProperty(bitmap);
+
+            XElement material = ConvertMaterial(Asset("GenericSchema", diffuse), folder);
+
+            Assert.Equal(Path.Combine(folder, "stone.jpg"), (string)material.Descendants("path").Single());
+        }
+
         [Fact]
         public void GlassGetsAnArchitecturalFlagAndAMedium()
         {

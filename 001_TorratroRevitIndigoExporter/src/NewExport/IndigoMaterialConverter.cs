@@ -530,7 +530,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             float exponent;
             switch (application)
             {
-                case 850: //Burnished
+                case 0: //Burnished
                     exponent = 8;
                     break;
                 case 1: //Honed
@@ -971,8 +971,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
                         if (texture_params != null)
                         {
                             string diffuse_texture_filename = Utils.AssetUtils.getStringAssetByName(connected_asset_property as AssetProperties, "unifiedbitmap_Bitmap", "");
-                            // The extension check is case-sensitive and runs on the raw bitmap
-                            // string. A name ending in ".JPG" gives no texture.
+                            // The extension check runs on the raw bitmap string, in any case.
                             if (IsTextureFile(diffuse_texture_filename))
                             {
                                 DisplayUnitType scale_units_type = DisplayUnitType.DUT_DECIMAL_FEET;
@@ -1199,6 +1198,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
         /// <returns></returns>
         public static bool IsTextureFile(string filename)
         {
+            filename = filename.ToLowerInvariant();
             if (filename.EndsWith(".jpg"))
                 return true;
             if (filename.EndsWith(".png"))
