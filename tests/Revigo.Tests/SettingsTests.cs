@@ -40,6 +40,7 @@ namespace Revigo.Tests
                 C<TabControl>(f, "tabControl1").SelectedIndex = 3;
                 C<ComboBox>(f, "materialNamesComboBox").SelectedItem = "Paint";
                 C<Button>(f, "addScatterMaterialNameBtn").PerformClick();
+                C<Button>(f, "addScatterMaterialNameBtn").PerformClick(); // with no material chosen now
                 C<Button>(f, "btnOK").PerformClick();
             });
 

@@ -101,7 +101,7 @@ namespace Torratro.Revit.IndigoExporter.Forms
 			settings = settings_;
 
 			// Init DPI dropdown
-			this.cbxDPI.Items.Add(new DpiItem("75 DPI", 72.0));
+			this.cbxDPI.Items.Add(new DpiItem("75 DPI", 75.0));
 			this.cbxDPI.Items.Add(new DpiItem("150 DPI", 150.0));
 			this.cbxDPI.Items.Add(new DpiItem("200 DPI", 200.0));
 			this.cbxDPI.Items.Add(new DpiItem("300 DPI", 300.0));
@@ -700,7 +700,8 @@ namespace Torratro.Revit.IndigoExporter.Forms
 
 		private void addScatterMaterialNameBtn_Click(object sender, EventArgs e)
 		{
-			string materialName = this.materialNamesComboBox.SelectedItem.ToString();
+			// With no material chosen, as after an add, the name is empty and nothing is added.
+			string materialName = Convert.ToString(this.materialNamesComboBox.SelectedItem);
 
 			if (materialName.Length > 0)
 			{
