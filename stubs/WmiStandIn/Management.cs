@@ -1,5 +1,6 @@
 // Stand-in for the WMI query part of System.Management, which Mono leaves unimplemented.
-// It answers queries on Win32_OperatingSystem from what the running system reports.
+// It answers queries on Win32_OperatingSystem from what the running system reports; it holds
+// no native resources, so disposing its objects does nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,24 +10,27 @@ using System.Text.RegularExpressions;
 
 namespace System.Management
 {
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         private readonly Dictionary<string, object> properties;
         internal ManagementObject(Dictionary<string, object> properties_) { properties = properties_; }
         public object this[string propertyName] { get { return properties[propertyName]; } }
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> objects;
         internal ManagementObjectCollection(List<ManagementObject> objects_) { objects = objects_; }
         public IEnumerator GetEnumerator() { return objects.GetEnumerator(); }
+        public void Dispose() { }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string query;
         public ManagementObjectSearcher(string queryString) { query = queryString; }
+        public void Dispose() { }
 
         /// <summary>Runs "SELECT p1, p2 FROM class"; classes other than Win32_OperatingSystem have no instances.</summary>
         public ManagementObjectCollection Get()

@@ -88,31 +88,32 @@ namespace Torratro.Revit.IndigoExporter.MaterialClasses
 		{
 			try
 			{
-				// The reader is never closed, so the igm file stays open until the reader is
-				// collected.
-				System.Xml.XmlTextReader xmlFile = new System.Xml.XmlTextReader(igmPath);
-				// With no resolver, external entities and DTDs are not fetched while reading.
-				xmlFile.XmlResolver = null;
-				xmlFile.ReadToDescendant("material"); // Move to first material
-				if (xmlFile.Name != "material")
+				// The reader is closed on every way out, so the igm file is not kept open.
+				using (System.Xml.XmlTextReader xmlFile = new System.Xml.XmlTextReader(igmPath))
 				{
-					return ""; // No material present in igm...
-				}
-				else
-				{
-					// Read name _element_ in material element.
-					string name = "";
-					do
+					// With no resolver, external entities and DTDs are not fetched while reading.
+					xmlFile.XmlResolver = null;
+					xmlFile.ReadToDescendant("material"); // Move to first material
+					if (xmlFile.Name != "material")
 					{
-						// Subtree read.  "ReadToDescendant("name")" reads to next 'name' element _anywhere_ in xml, which is bad.
-						System.Xml.XmlReader materialSubTree = xmlFile.ReadSubtree();
-						materialSubTree.Read();
-						materialSubTree.ReadStartElement(); // Read 'material' element
-						if (materialSubTree.ReadToNextSibling("name"))
-							name = materialSubTree.ReadElementContentAsString(); // Gets content of 'name' element, if it's there
-					} while (xmlFile.ReadToFollowing("material")); // Move to next material
+						return ""; // No material present in igm...
+					}
+					else
+					{
+						// Read name _element_ in material element.
+						string name = "";
+						do
+						{
+							// Subtree read.  "ReadToDescendant("name")" reads to next 'name' element _anywhere_ in xml, which is bad.
+							System.Xml.XmlReader materialSubTree = xmlFile.ReadSubtree();
+							materialSubTree.Read();
+							materialSubTree.ReadStartElement(); // Read 'material' element
+							if (materialSubTree.ReadToNextSibling("name"))
+								name = materialSubTree.ReadElementContentAsString(); // Gets content of 'name' element, if it's there
+						} while (xmlFile.ReadToFollowing("material")); // Move to next material
 
-					return name;
+						return name;
+					}
 				}
 			}
 			catch (Exception e)

@@ -510,7 +510,19 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			}
 			catch (Exception e)
 			{
-				throwWithStackTraceInMessage(e);
+				// Once the error is logged, the files opened so far are closed, so a failed start
+				// leaves none of them open.
+				try
+				{
+					throwWithStackTraceInMessage(e);
+				}
+				finally
+				{
+					if (m_log_writer != null)
+						m_log_writer.Close();
+					if (m_xml_writer != null)
+						m_xml_writer.Close();
+				}
 			}
 
 			return true;

@@ -23,12 +23,16 @@ namespace Torratro.Revit.IndigoExporter.NewExport
         {
             string result = string.Empty;
             // Uses WMI; only the first result is read, and an empty string is returned if the
-            // query gives none.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-            foreach (ManagementObject os in searcher.Get())
+            // query gives none. The searcher, its results and the object read are disposed.
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+            using (ManagementObjectCollection objects = searcher.Get())
             {
-                result = os["Caption"].ToString();
-                break;
+                foreach (ManagementObject os in objects)
+                {
+                    using (os)
+                        result = os["Caption"].ToString();
+                    break;
+                }
             }
             return result;
         }

@@ -29,17 +29,18 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		}
 
 		/// <summary>
-		/// Both equality operators dereference their operands, so comparing with null throws
-		/// NullReferenceException.
+		/// Equal values are equal; null equals only null.
 		/// </summary>
 		public static bool operator==(SceneNodeUID a, SceneNodeUID b)
 		{
+			if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
+				return ReferenceEquals(a, b);
 			return a.Value == b.Value;
 		}
 
 		public static bool operator!=(SceneNodeUID a, SceneNodeUID b)
 		{
-			return a.Value != b.Value;
+			return !(a == b);
 		}
 
 		public static bool operator<(SceneNodeUID a, SceneNodeUID b)
@@ -73,12 +74,11 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		}
 
 		/// <summary>
-		/// The cast throws InvalidCastException for objects of other types, and a null obj throws
-		/// NullReferenceException.
+		/// Null and objects of other types are not equal to a UID.
 		/// </summary>
 		public override bool Equals(System.Object obj)
 		{
-			return this == (SceneNodeUID)obj;
+			return this == (obj as SceneNodeUID);
 		}
 	}
 }
