@@ -39,8 +39,8 @@ namespace RevigoControls
         private IndigoSDKExtras()
         {
             // This is set before the native init call below, so the process environment already
-            // holds it when that call runs.
-            System.Environment.SetEnvironmentVariable("QT_PLUGIN_PATH", @"E:\Programming\Output\revigo");
+            // holds it when that call runs: the plugins are looked for beside this library.
+            System.Environment.SetEnvironmentVariable("QT_PLUGIN_PATH", System.IO.Path.GetDirectoryName(typeof(IndigoSDKExtras).Assembly.Location));
 
             // The instance is left uninitialised only when the call throws, for example when the
             // DLL cannot be loaded. The int the call returns does not affect the flag.

@@ -25,9 +25,9 @@ namespace RevigoControls
         // Update the text shown in the control.
         protected override void UpdateEditText()
         {
-            // Value and unit are joined by one space. For example, 5 with unit "m" shows "5 m",
-            // and a null unit leaves "5 ".
-            this.Text = this.Value.ToString() + " " + this.UnitString;
+            // Value, with DecimalPlaces decimals, and unit are joined by one space. For example, 5
+            // with one decimal place and unit "m" shows "5.0 m", and a null unit leaves "5.0 ".
+            this.Text = this.Value.ToString("F" + this.DecimalPlaces) + " " + this.UnitString;
         }
     }
 }

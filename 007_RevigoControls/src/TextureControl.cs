@@ -85,8 +85,13 @@ namespace RevigoControls
                     Image thumbNail = bmp.GetThumbnailImage(50, 50, new Image.GetThumbnailImageAbort(this.ThumbnailCallback), new IntPtr());
                     if (thumbNail != null)
                     {
+                        // The preview it replaces is released, and so is the full image once the
+                        // thumbnail is made.
+                        if (previewImage.Image != null)
+                            previewImage.Image.Dispose();
                         previewImage.Image = thumbNail;
                     }
+                    bmp.Dispose();
                 }
                 // Invalidate followed by Update repaints at once instead of waiting for the next
                 // paint message.

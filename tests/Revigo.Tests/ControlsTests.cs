@@ -50,7 +50,14 @@ namespace Revigo.Tests
         {
             var number = new NumericUpDownEx { UnitString = "m", DecimalPlaces = 1 };
             number.Value = 5;
-            Assert.Equal("5 m", number.Text);
+            Assert.Equal("5.0 m", number.Text);
+        }
+
+        [Fact]
+        public void MaterialEditorLooksForItsPluginsBesideTheLibrary()
+        {
+            Assert.NotNull(IndigoSDKExtras.Instance);
+            Assert.Equal(Path.GetDirectoryName(typeof(IndigoSDKExtras).Assembly.Location), System.Environment.GetEnvironmentVariable("QT_PLUGIN_PATH"));
         }
     }
 }
