@@ -716,7 +716,7 @@ namespace Torratro.Revit.IndigoExporter.MaterialClasses
                 result += "false";
             }
             result += "</arch_glass>\n";
-            result += "\t\t<internal_medium_name>" + medium.name + "</internal_medium_name>\n";
+            result += "\t\t<internal_medium_name>" + SerialisationUtils.serialiseStringXml(medium.name) + "</internal_medium_name>\n";
             if (bump != null)
             {
                 result += "\t\t<bump>\n" + bump.XML() + "\t\t</bump>\n";
@@ -791,7 +791,7 @@ namespace Torratro.Revit.IndigoExporter.MaterialClasses
             }
 
             result += "\t\t<exponent>\n" + exponent.XML() + "\t\t</exponent>\n";
-            result += "\t\t<internal_medium_name>" + medium.name + "</internal_medium_name>\n";
+            result += "\t\t<internal_medium_name>" + SerialisationUtils.serialiseStringXml(medium.name) + "</internal_medium_name>\n";
             if (bump != null)
             {
                 result += "\t\t<bump>\n" + bump.XML() + "\t\t</bump>\n";
