@@ -21,15 +21,21 @@ namespace Revigo.Tests
     {
         public RenderTests() { TestEnv.Init(); }
 
+        private const string View = "<view3d id='10' name='Persp' perspective='true' eye='0 -30 5' forward='0 1 0' up='0 0 1' outline='-0.6 -0.4 0.6 0.4'/>";
+
+        private static XElement Render(string model)
+        {
+            Assert.Equal(Result.Succeeded, TestEnv.Run(new RenderCommand(), TestEnv.Open(model)));
+            return XDocument.Load(Path.Combine(TestEnv.ExportDir, "scene.igs")).Root;
+        }
+
         [Fact]
         public void RenderExportsTheChosenViewAndStartsTheRenderer()
         {
             string log = Path.Combine(TestEnv.BinDir, "indigo_commandline.log");
             File.Delete(log);
 
-            Assert.Equal(Result.Succeeded, TestEnv.Run(new RenderCommand(), TestEnv.Open()));
-
-            XElement scene = XDocument.Load(Path.Combine(TestEnv.ExportDir, "scene.igs")).Root;
+            XElement scene = Render(TestEnv.Model);
             Assert.StartsWith("Indigo for Revit", (string)scene.Element("metadata").Element("exporter"));
             Assert.Equal("1024 682", (string)scene.Element("renderer_settings").Element("width") + " " + (string)scene.Element("renderer_settings").Element("height"));
             Assert.NotNull(scene.Element("tonemapping").Element("reinhard"));
@@ -52,14 +58,6 @@ namespace Revigo.Tests
                 Thread.Sleep(100);
             // The temp folder's name holds a space; the scene path still reaches the renderer whole.
             Assert.Contains("indigo \"" + Path.Combine(TestEnv.Dir, "user temp") + "\\IndigoForRevit\\scene.igs\" --thread_priority belownormal", File.ReadAllLines(log));
-        }
-
-        private const string View = "<view3d id='10' name='Persp' perspective='true' eye='0 -30 5' forward='0 1 0' up='0 0 1' outline='-0.6 -0.4 0.6 0.4'/>";
-
-        private static XElement Render(string model)
-        {
-            Assert.Equal(Result.Succeeded, TestEnv.Run(new RenderCommand(), TestEnv.Open(model)));
-            return XDocument.Load(Path.Combine(TestEnv.ExportDir, "scene.igs")).Root;
         }
 
         [Fact]
