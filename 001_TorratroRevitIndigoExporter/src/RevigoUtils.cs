@@ -303,7 +303,7 @@ namespace Torratro.Revit.IndigoExporter
             }
 
             // Create shared params group if needed
-            DefinitionGroup sharedParametersGroup = GetOrCreateSharedParamsGroup(sharedParametersFile, "RevigoParameters");
+            DefinitionGroup sharedParametersGroup = GetOrCreateSharedParamsGroup(sharedParametersFile, RevigoConstants.ParamGroupName);
             if (sharedParametersGroup == null)
             {
                 message = "Error getting the shared params group.";
@@ -541,17 +541,17 @@ namespace Torratro.Revit.IndigoExporter
                         string correct_guid = null;
                         switch (name)
                         {
-                            case "RevigoSettings":
-                                correct_guid = "D0D60F2D-30EB-4140-A262-2992E0B8984F";
+                            case RevigoConstants.ParamSettingsName:
+                                correct_guid = RevigoConstants.ParamSettingsGuid;
                                 break;
-                            case "RevigoSettingsVersion":
-                                correct_guid = "9FCED657-7DE6-4034-AE12-DDEC69C341A3";
+                            case RevigoConstants.ParamSettingsVersionName:
+                                correct_guid = RevigoConstants.ParamSettingsVersionGuid;
                                 break;
-                            case "RevigoMaterials":
-                                correct_guid = "F2B760CA-2A39-4215-9BD7-73294A325B65";
+                            case RevigoConstants.ParamMaterialsName:
+                                correct_guid = RevigoConstants.ParamMaterialsGuid;
                                 break;
-                            case "B31C3AB5-A796-477A-B2D7-2C900AB1A6E4":
-                                correct_guid = "B31C3AB5-A796-477A-B2D7-2C900AB1A6E4";
+                            case RevigoConstants.ParamMaterialsVersionGuid:
+                                correct_guid = RevigoConstants.ParamMaterialsVersionGuid;
                                 break;
                         }
 

@@ -18,7 +18,7 @@ namespace Torratro.Revit.IndigoExporter.Databases
         public bool DeserializeMaterialDatabase(Autodesk.Revit.UI.ExternalCommandData commandData)
         {
             string err = "";
-            string serialized_db = RevigoUtils.getPerDocParameter(new Guid("F2B760CA-2A39-4215-9BD7-73294A325B65"), commandData, ref err);
+            string serialized_db = RevigoUtils.getPerDocParameter(new Guid(RevigoConstants.ParamMaterialsGuid), commandData, ref err);
             if(serialized_db.Length == 0)
             {
                 return false;
@@ -95,7 +95,7 @@ namespace Torratro.Revit.IndigoExporter.Databases
 
             // Set project param
             string err = "";
-            RevigoUtils.setPerDocParameter("RevigoMaterials", new Guid("F2B760CA-2A39-4215-9BD7-73294A325B65"),
+            RevigoUtils.setPerDocParameter(RevigoConstants.ParamMaterialsName, new Guid(RevigoConstants.ParamMaterialsGuid),
                 serialized_database, commandData, ref err);
         }
 
