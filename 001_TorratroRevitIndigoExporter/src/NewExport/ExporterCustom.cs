@@ -173,7 +173,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             {
                 // The material UID goes into the generated profile so that each spotlight gets its
                 // own file in the temp folder.
-                ies_path = SpotlightIESWriter.WriteSportlightIES(light_prop.hotSpot, light_prop.fallOff, (int)light_mat_uid.Value, RevigoConstants.Export_Temp_Dir);
+                ies_path = SpotlightIESWriter.WriteSpotlightIES(light_prop.hotSpot, light_prop.fallOff, (int)light_mat_uid.Value, RevigoConstants.Export_Temp_Dir);
             }
             else if (light_prop.distribution == 3) // Custom
             {

@@ -12,7 +12,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		/// Writes a simple IES file for a spot light to the given directory.
 		/// Returns the file name of the IES file.
 		/// </summary>
-		public static string WriteSportlightIES(double hotspot_angle, double falloff_angle, int ies_idx, string path)
+		public static string WriteSpotlightIES(double hotspot_angle, double falloff_angle, int ies_idx, string path)
 		{
 			// The fixed seed makes the 1% jitter identical on every export, so repeated exports
 			// produce the same file.
@@ -20,8 +20,8 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
 			// The following are 64 fixed candela measures that cover the range [0, 90] in even increments of 1.40625 degs.
 			int numberOfVerticalAngles = 64;
-			double[] verticalAngles = new double[64];
-			var candelaValues = new double[64];
+			double[] verticalAngles = new double[numberOfVerticalAngles];
+			var candelaValues = new double[numberOfVerticalAngles];
 
 			// Incoming angles are full cone angles. Halving gives the angle from the axis, so a
 			// 40° hotspot covers 0–20°.
@@ -65,7 +65,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			}
 			// This overrides the last entry's angle but not its candela value, which was computed
 			// for 88.59375°.
-			verticalAngles[63] = 90.0;
+			verticalAngles[numberOfVerticalAngles - 1] = 90.0;
 
 			/* field descriptions
 			 * 1)  Keyword
