@@ -144,7 +144,7 @@ namespace Torratro.Revit.IndigoExporter
         }
 
 
-        public static ViewSet GetAllViewsRenderableViews(Document doc)
+        public static ViewSet GetAllRenderableViews(Document doc)
         {
             ViewSet vset = new ViewSet();
 
@@ -731,7 +731,7 @@ namespace Torratro.Revit.IndigoExporter
         /// <summary>
         /// Gets a screen resolution to render at, for the given view.
         /// </summary>
-        internal static UV GetSceenResolutionForView(View3D v)
+        internal static UV GetScreenResolutionForView(View3D v)
         {
             BoundingBoxUV outline = v.Outline;
             double aspect_ratio = GetAspectRatioForView(v);

@@ -400,7 +400,7 @@ namespace Torratro.Revit.IndigoExporter.Forms
 
 		private void AddCameraViews()
 		{
-			ViewSet allViews = RevigoUtils.GetAllViewsRenderableViews(SettingsCommand.CommandData.Application.ActiveUIDocument.Document);
+			ViewSet allViews = RevigoUtils.GetAllRenderableViews(SettingsCommand.CommandData.Application.ActiveUIDocument.Document);
 
 			foreach (Autodesk.Revit.DB.View3D view in allViews)
 			{
@@ -668,7 +668,7 @@ namespace Torratro.Revit.IndigoExporter.Forms
 				// In print mode the paper size is refitted to the new aspect ratio.
 				if (resolutionScreen.Checked) // If we are using screen res, update res.
 				{
-					Autodesk.Revit.DB.UV screenRes = RevigoUtils.GetSceenResolutionForView(viewItem.view);
+					Autodesk.Revit.DB.UV screenRes = RevigoUtils.GetScreenResolutionForView(viewItem.view);
 					numWidth.Value = (decimal)screenRes.U;
 					numHeight.Value = (decimal)screenRes.V;
 				}

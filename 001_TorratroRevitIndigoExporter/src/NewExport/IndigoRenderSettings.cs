@@ -28,7 +28,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			if (settings.cameraName == "" || settings.cameraName != view.Name)
 			{
 				// Use this view to get the wided and height, since that will match the camera aspect ratio.
-				UV res = RevigoUtils.GetSceenResolutionForView(view);
+				UV res = RevigoUtils.GetScreenResolutionForView(view);
 				resX = (int)res.U;
 				resY = (int)res.V;
 			}

@@ -98,7 +98,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		
 		private static View3D GetSelectedView(ExternalCommandData commandData, RevigoRenderSettingsV2 settings)
 		{
-			Autodesk.Revit.DB.ViewSet views = RevigoUtils.GetAllViewsRenderableViews(commandData.Application.ActiveUIDocument.Document);
+			Autodesk.Revit.DB.ViewSet views = RevigoUtils.GetAllRenderableViews(commandData.Application.ActiveUIDocument.Document);
 
 			Trace.TraceInformation("IndigoSceneFileExporter.GetSelectedView(): settings.cameraName: '" + settings.cameraName + "'");
 

@@ -12,7 +12,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             return "<![CDATA[" + s + "]]>";
         }
 
-        public static int deserializeInt32(this SerializationInfo info, string name, int defualt_val)
+        public static int deserializeInt32(this SerializationInfo info, string name, int default_val)
         {
             try
             {
@@ -22,11 +22,11 @@ namespace Torratro.Revit.IndigoExporter.Utils
             {
                 Trace.TraceInformation("Error deserialising Int32: " + name);
                 Trace.TraceInformation(e.Message);
-                return defualt_val;
+                return default_val;
             }
         }
 
-        public static bool deserializeBool(this SerializationInfo info, string name, bool defualt_val)
+        public static bool deserializeBool(this SerializationInfo info, string name, bool default_val)
         {
             try
             {
@@ -36,11 +36,11 @@ namespace Torratro.Revit.IndigoExporter.Utils
             {
                 Trace.TraceInformation("Error deserialising Bool: " + name);
                 Trace.TraceInformation(e.Message);
-                return defualt_val;
+                return default_val;
             }
         }
 
-        public static string deserializeString(this SerializationInfo info, string name, string defualt_val)
+        public static string deserializeString(this SerializationInfo info, string name, string default_val)
         {
             try
             {
@@ -50,11 +50,11 @@ namespace Torratro.Revit.IndigoExporter.Utils
             {
                 Trace.TraceInformation("Error deserialising String: " + name);
                 Trace.TraceInformation(e.Message);
-                return defualt_val;
+                return default_val;
             }
         }
 
-        public static float deserializeFloat(this SerializationInfo info, string name, float defualt_val)
+        public static float deserializeFloat(this SerializationInfo info, string name, float default_val)
         {
             try
             {
@@ -64,11 +64,11 @@ namespace Torratro.Revit.IndigoExporter.Utils
             {
                 Trace.TraceInformation("Error deserialising Float: " + name);
                 Trace.TraceInformation(e.Message);
-                return defualt_val;
+                return default_val;
             }
         }
 
-        public static object deserializeObject(this SerializationInfo info, string name, Type type, object defualt_val)
+        public static object deserializeObject(this SerializationInfo info, string name, Type type, object default_val)
         {
             try
             {
@@ -78,7 +78,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
             {
                 Trace.TraceInformation("Error deserialising Object of type " + type.Name + ": " + name);
                 Trace.TraceInformation(e.Message);
-                return defualt_val;
+                return default_val;
             }
         }
     }
