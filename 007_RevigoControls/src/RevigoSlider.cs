@@ -73,14 +73,14 @@ namespace RevigoControls
 			    // 100, 12.5 stores 10 and moves the track bar to 1000. Moving the track bar raises
 			    // its ValueChanged, which writes back the int divided by gain. With gain 1, a
 			    // value of 2.5 can therefore end up as 2.
-			    if ( value > ( decimal )this.MaxNum )
-				    value = ( decimal )this.MaxNum;
+			    if ( value > this.MaxNum )
+				    value = this.MaxNum;
 
-			    if ( value < ( decimal )this.MinNum )
-				    value = ( decimal )this.MinNum;
+			    if ( value < this.MinNum )
+				    value = this.MinNum;
 
-			    ( sliderNum ).Value = value;
-			    ( sliderSlider ).Value = ( int )( value * ( decimal )slidergain );
+			    sliderNum.Value = value;
+			    sliderSlider.Value = ( int )( value * slidergain );
 		    }
 	    }
 
@@ -88,7 +88,7 @@ namespace RevigoControls
         // Keep the numeric up/down in sync with the slider.
 	    private void trbSlider_ValueChanged(object sender, System.EventArgs e)
 	    {
-		    (sliderNum).Value = ( decimal )( (sliderSlider).Value ) / ( decimal )slidergain;
+		    sliderNum.Value = ( decimal )sliderSlider.Value / slidergain;
 	    }
 
 	    /// <summary>
@@ -225,7 +225,7 @@ namespace RevigoControls
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void sliderNum_ValueChanged(object sender, System.EventArgs e)
         {
-            (sliderSlider).Value = ( int )( (sliderNum).Value * ( decimal )slidergain );
+            sliderSlider.Value = ( int )( sliderNum.Value * slidergain );
         }
     }
 }
