@@ -108,12 +108,12 @@ namespace Torratro.Revit.IndigoExporter
             float iCamFootprintSize = 36.0f;
             float VerticalFOVRadians = (float)(50.0f / 360.0f * 2 * Math.PI);
             float iUnitConversionFactor = iCamFootprintSize / (float)(2 * Math.Tan(VerticalFOVRadians / 2.0f));
-            camera.lens_sensor_dist = (double)iUnitConversionFactor * 0.001;
+            camera.lens_sensor_dist = iUnitConversionFactor * 0.001;
 
             //Camera aperture
             float iFNumber = settings.fNumber;
-            float iConvertedExposure = (float)(iUnitConversionFactor / ((float)(iFNumber * 2)));
-            camera.aperture_radius = (double)iConvertedExposure * 0.001;
+            float iConvertedExposure = iUnitConversionFactor / (iFNumber * 2);
+            camera.aperture_radius = iConvertedExposure * 0.001;
 
             // Calculate Camera Sensor Width
             BoundingBoxUV outline = view.Outline;

@@ -328,7 +328,7 @@ namespace Torratro.Revit.IndigoExporter
                 // The binding is only created when absent, so repeated calls do not add
                 // duplicates.
                 if (doc.ParameterBindings.Contains(parameterDefinition))
-                    ordSharedParameterBinding = doc.ParameterBindings[parameterDefinition] as Autodesk.Revit.DB.Binding;
+                    ordSharedParameterBinding = doc.ParameterBindings[parameterDefinition];
 
                 // If the binding was not found then add it, bound to the project information category
                 if (ordSharedParameterBinding == null)
@@ -473,14 +473,12 @@ namespace Torratro.Revit.IndigoExporter
 
         public static bool QuestionMsg(string msg)
         {
-            bool ok = DialogResult.Yes == MessageBox.Show(msg, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            return ok;
+            return DialogResult.Yes == MessageBox.Show(msg, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         }
 
         public static DialogResult QuestionCancelMsg(string msg)
         {
-            DialogResult dr = MessageBox.Show(msg, Caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-            return dr;
+            return MessageBox.Show(msg, Caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
         }
 
 

@@ -83,8 +83,7 @@ namespace Torratro.Revit.IndigoExporter.Databases
             formatter.Serialize(stream, db);
             stream.Position = 0;
 
-            long length_of_stream = stream.Length;
-            int length_int = (int) length_of_stream;
+            int length_int = (int)stream.Length;
             byte[] data = new byte[length_int];
 
             stream.Read(data, 0, length_int);

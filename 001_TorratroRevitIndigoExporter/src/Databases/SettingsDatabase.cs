@@ -73,13 +73,12 @@ namespace Torratro.Revit.IndigoExporter.Databases
             formatter.Serialize(stream, set);
 
             stream.Position = 0;
-            var serialisedLength = stream.Length;
-            var serialisedLength_int = (int)serialisedLength;
-            var serialisedData = new byte[serialisedLength_int];
-            stream.Read(serialisedData, 0, serialisedLength_int);
+            var serialisedLength = (int)stream.Length;
+            var serialisedData = new byte[serialisedLength];
+            stream.Read(serialisedData, 0, serialisedLength);
             string base64serialised = Convert.ToBase64String(serialisedData);
 
-            Trace.TraceInformation("serialised string length: " + serialisedLength_int);
+            Trace.TraceInformation("serialised string length: " + serialisedLength);
             Trace.TraceInformation("serialised string: " + serialisedData);
             Trace.TraceInformation("serialised string (base64): " + base64serialised);
 

@@ -352,7 +352,7 @@ namespace Torratro.Revit.IndigoExporter.Forms
 			{
 				// Only the view name is stored. On load it is matched by name, so renaming the
 				// view loses the selection.
-				settings.cameraName = ((ViewItem)cbCamera.SelectedItem).ToString();
+				settings.cameraName = cbCamera.SelectedItem.ToString();
 			}
 
 			settings.exposurePreset = cbxExposurePreset.SelectedIndex;

@@ -49,8 +49,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
         public MaterialClasses.Scatter GetScatter()
         {
-            MaterialClasses.Scatter scatter = new MaterialClasses.Scatter(scatter_uid);
-            return scatter;
+            return new MaterialClasses.Scatter(scatter_uid);
         }
 
         /// <summary>

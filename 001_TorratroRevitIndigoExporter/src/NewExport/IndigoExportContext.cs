@@ -134,8 +134,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 		{
 			try
 			{
-				// Assumes every instance node passed in is a GroupNode.
-				ElementId symbol_id = ((GroupNode)node).GetSymbolId();
+				ElementId symbol_id = node.GetSymbolId();
 				m_current_family_symbol = m_document.GetElement(symbol_id) as FamilySymbol;
 
 				String mesh_name = GetFamilySymbolNameWithDefault("Mesh");
@@ -147,7 +146,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
 				// Pushed here and popped in OnInstanceEnd; the pair must stay balanced, or meshes
 				// exported later get a wrong transform.
-				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(((GroupNode)node).GetTransform()));
+				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(node.GetTransform()));
 				m_outer_instance_meshes.Push(m_instance_mesh);
 				m_instance_mesh = IndigoBeginMesh(RevigoUtils.MakeValidFileName(model_name));
 			}
@@ -229,7 +228,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 				m_DocumentStack.Push(node.GetDocument());
 				// Material ids belong to a document, so the last one seen says nothing here.
 				m_current_material_id = ElementId.InvalidElementId;
-				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(((GroupNode)node).GetTransform()));
+				m_TransformationStack.Push(m_TransformationStack.Peek().Multiply(node.GetTransform()));
 				// A document's table is made on first entry only; later links to the same document
 				// reuse the materials it already exported.
 				if (!m_document_materials.TryGetValue(m_document.GetHashCode(), out m_scene_materials))
@@ -624,7 +623,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
 					mesh.triangles.Add(new Triangle(
 						vert_start, vert_start + 1, vert_start + 2,
-						(uint)uv_index_start, (uint)uv_index_start, (uint)uv_index_start,
+						uv_index_start, uv_index_start, uv_index_start,
 						(uint)used_material_index));
 				}
 			}

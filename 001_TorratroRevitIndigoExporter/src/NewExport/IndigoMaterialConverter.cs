@@ -970,7 +970,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
                         AssetProperties texture_params = connected_asset_property as AssetProperties;
                         if (texture_params != null)
                         {
-                            string diffuse_texture_filename = Utils.AssetUtils.getStringAssetByName(connected_asset_property as AssetProperties, "unifiedbitmap_Bitmap", "");
+                            string diffuse_texture_filename = Utils.AssetUtils.getStringAssetByName(texture_params, "unifiedbitmap_Bitmap", "");
                             // The extension check runs on the raw bitmap string, in any case.
                             if (IsTextureFile(diffuse_texture_filename))
                             {

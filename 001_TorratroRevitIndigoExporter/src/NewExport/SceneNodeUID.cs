@@ -14,8 +14,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 
 		public static SceneNodeUID invalidUID()
 		{
-			SceneNodeUID uid = new SceneNodeUID(uint.MaxValue);
-			return uid;
+			return new SceneNodeUID(uint.MaxValue);
 		}
 		
 		public uint Value
