@@ -312,10 +312,10 @@ namespace Torratro.Revit.IndigoExporter.NewExport
 			//If material was loaded from extra materials database, use that instead
 			if (m_materials.Database.ContainsKey(mat.Name))
 			{
-				RevigoSDKExtrasMaterial tok;
-				m_materials.Database.TryGetValue(mat.Name, out tok);
+				RevigoSDKExtrasMaterial custom_material;
+				m_materials.Database.TryGetValue(mat.Name, out custom_material);
 
-				ExternalMaterial mat_external = new ExternalMaterial(mat.Name, tok.MaterialXml);
+				ExternalMaterial mat_external = new ExternalMaterial(mat.Name, custom_material.MaterialXml);
 				mat_external.translateUIDs(ref m_uid_counter);
 				output_materials = new List<IndigoMaterial>();
 				output_materials.Add(mat_external);

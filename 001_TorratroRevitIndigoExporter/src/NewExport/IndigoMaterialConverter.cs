@@ -121,7 +121,6 @@ namespace Torratro.Revit.IndigoExporter.NewExport
             if (appearance_asset.Size == 0)
             {
                 //Sometimes the appearance asset id does not match to any resource in the asset library. In this case try to find it by name
-                bool isReplacementFromLibrarySuccessful = false;
                 var appearanceAssets = document.Application.get_Assets(AssetType.Appearance);
                 foreach (Asset assetInAssetLibrary in appearanceAssets)
                 {
@@ -129,7 +128,6 @@ namespace Torratro.Revit.IndigoExporter.NewExport
                         && (appearance_asset.Name == assetInAssetLibrary.Name))
                     {
                         appearance_asset = assetInAssetLibrary;
-                        isReplacementFromLibrarySuccessful = true;
                         break;
                     }
                 }

@@ -13,7 +13,7 @@ namespace Torratro.Revit.IndigoExporter.NewExport
         public IndigoMetaData(SceneNodeUID uid)
         {
             UniqueID = uid;
-            exporter = "Indigo for Revit " + RevigoUtils.IndigoForRevitVersion + "";
+            exporter = "Indigo for Revit " + RevigoUtils.IndigoForRevitVersion;
             platform = GetOSFriendlyName();
             // Time comes before date and both use the current culture's short formats, so the text
             // differs between machines.
