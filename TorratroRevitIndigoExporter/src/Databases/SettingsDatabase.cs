@@ -18,10 +18,9 @@ namespace Torratro.Revit.IndigoExporter.Databases
             {
                 MemoryStream stream = new MemoryStream(Convert.FromBase64String(serializedSettings));
                 stream.Position = 0;
-                Binder binder = new Binder();
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Context = new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.Clone);
-                formatter.Binder = binder;
+                formatter.Binder = new Binder();
                 ret = (T)formatter.Deserialize(stream);
                 stream.Close();
             }

@@ -22,10 +22,10 @@ namespace Torratro.Revit.IndigoExporter.Utils
             // Up to 5 delete attempts with no pause between them. Any exception from an attempt is
             // swallowed, and the loop ends once the folder is gone.
             var retries = 5;
-            var numRetires = 0;
+            var numRetries = 0;
             if (Directory.Exists(directory))
             {
-                while (Directory.Exists(directory)  && numRetires < retries)
+                while (Directory.Exists(directory)  && numRetries < retries)
                 {
                     try
                     {
@@ -34,7 +34,7 @@ namespace Torratro.Revit.IndigoExporter.Utils
                     catch (Exception)
                     {
                     }
-                    numRetires++;
+                    numRetries++;
                 }
             }
             // Throws if the folder still exists after every attempt, so a new empty folder is

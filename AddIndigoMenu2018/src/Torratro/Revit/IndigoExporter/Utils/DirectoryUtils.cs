@@ -8,15 +8,12 @@ namespace Torratro.Revit.IndigoExporter.Utils
     {
         public static string GetRevigoBaseDirectory()
         {
-            string location = System.Reflection.Assembly.GetExecutingAssembly().Location;
-
-            return Path.GetDirectoryName(location);
+            return Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
         }
 
         public static string GetRevigoResourcesDirectory()
         {
-            string base_dir = GetRevigoBaseDirectory();
-            return base_dir + @"\RevigoFiles";
+            return GetRevigoBaseDirectory() + @"\RevigoFiles";
         }
 
         public static void DeleteDirectoryAndCreate(string directory)
